@@ -46,13 +46,13 @@ public class CarAIMovementController : MonoBehaviour {
         {
             // _isPause starts true, so a car first seen between 10 and 50 units resumes on its
             // first frame.
-            if (dis < 10f && !_isPause && GameplayManager.Instance.mGameContoller == GamePlayController.currentState.Active)
+            if (dis < 10f && !_isPause && GameplayManager.Instance.mGameContoller == eGAME_CONTROLLER.Character)
             {
                 _isPause = true;
                 
                 PauseMovement();
             }
-            if (dis > 10f && _isPause && GameplayManager.Instance.mGameContoller == GamePlayController.currentState.Active)
+            if (dis > 10f && _isPause && GameplayManager.Instance.mGameContoller == eGAME_CONTROLLER.Character)
             {
                 _isPause = false;
                 resumeMovement();

@@ -7,7 +7,7 @@ public class CarCollisionHandler : MonoBehaviour {
 	
 	void OnCollisionEnter(Collision _col)
 	{
-		if (GlobalVariables.mGameTheme == eGAME_THEME.CITY) {
+		if (GlobalVariables.mGameTheme == eGAME_THEME.City) {
 			CityThemeCollisionHandler (_col);
 			return;
 		}

@@ -22,6 +22,7 @@ public class DaldaLorInApps : MonoBehaviour
 	
 	// Use this for initialization
 	void Start () {
+		GoogleIAB.purchaseSucceededEvent += purchaseSucessEvent;
 	}
 
     public void purchaseSucessEvent(GooglePurchase purchase)

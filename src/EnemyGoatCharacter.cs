@@ -125,7 +125,8 @@ public class EnemyGoatCharacter : MonoBehaviour {
     public void OnCollidedWithPlayer(Vector3 force) 
     {
         StopCoroutine("animationHandlerCoroutiune");
-        
+        if (!mb_IsCollided)
+            GameplayManager.Instance.ScoringForGoatCollsion();
         mb_IsCollided = true;
         if(m_Animtion)
         {

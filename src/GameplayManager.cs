@@ -487,6 +487,7 @@ public class GameplayManager : MonoBehaviour
 
 	public void OnTimeUp()
 	{
+		mGameState = eGAME_STATE.GameOverState;
 		InGameUI.SetActive(false);
 		TimeOut.SetActive(true);
 		print("ShowRating : "+ShowRating);
@@ -965,8 +966,8 @@ public class GameplayManager : MonoBehaviour
 			}
 		}
 
-
-		
+		m_iCurrentScore	+=  fValue ;
+		m_iTotalScore += fValue	;
 		PlayerPrefs.SetInt(GlobalVariables.g_sTotalPointsScored , m_iTotalScore) ;
 		PlayerPrefs.SetInt(GlobalVariables.g_sCurrentScore 	,	m_iCurrentScore	) ;
 
@@ -1104,7 +1105,7 @@ public class GameplayManager : MonoBehaviour
 	}
 	
 	[SerializeField]
-	private SmooothFollowCamera CameraObjScript;
+	private SmooothCamera CameraObjScript;
 
 	private GameObject cameraLookAt ;
 	

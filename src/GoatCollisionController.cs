@@ -32,7 +32,7 @@ public class GoatCollisionController : MonoBehaviour
 
 		void OnCollisionEnter (Collision _col)
 		{
-				if (GlobalVariables.mGameTheme == eGAME_THEME.CITY) {
+				if (GlobalVariables.mGameTheme == eGAME_THEME.City) {
 						CityThemeCollisionHandler (_col);
 						return;
 				}
@@ -328,7 +328,7 @@ public class GoatCollisionController : MonoBehaviour
 
 		void OnTriggerEnter (Collider _col)
 		{
-				if (GameplayManager.Instance.mGameContoller != eGAME_CONTROLLER.Player)
+				if (GameplayManager.Instance.mGameContoller != eGAME_CONTROLLER.Character)
 						return;
 				if (_col.gameObject.GetComponent<Rigidbody> () && _col.gameObject.tag != "RedFlower" && _col.gameObject.tag != "Sunflower") {
 						GetComponent<CharacterController> ().Attack1 ();		

@@ -54,7 +54,7 @@ public class GoatHeadAnimationHandler : MonoBehaviour {
 	
 		m_Animator.SetInteger ("IdelNo",GoatMode);
 		
-		if (GoatMenuHandler.Instance.mCurrentPage == GoatMenuHandler.MenuPages.MainPage) {
+		if (GoatMenuHandler.Instance.mCurrentPage == eCURRENTPAGE.Menu) {
 		
 		SoundHandler.Instance.PlayHitSteel ();
 		

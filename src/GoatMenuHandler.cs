@@ -402,10 +402,10 @@ public class GoatMenuHandler : MonoBehaviour {
 			mg_ThemeSelectionHandler.GetComponent<ThemeSelectionHandler> ().ExitAnimation ();
 			break;
 		case "Free_RoamButton":
-			OnModeSelection (eGAMEPLAY_MODE.FREE_ROAM);
+			OnModeSelection (eGAMEPLAY_MODE.ACHIEVEMENT);
 			break;
 		case "Time_TrialButton":
-			OnModeSelection (eGAMEPLAY_MODE.TIME_TRIAL);
+			OnModeSelection (eGAMEPLAY_MODE.TIME_ATTACK);
 			break;
 		case "ModeCloseButton":
 			MenuPageCameraScript.mInstance.rotateCameraBasedOnButtonClick (new Vector3 (0, -30, 0), eCURRENTPAGE.Theme);
@@ -515,7 +515,7 @@ public class GoatMenuHandler : MonoBehaviour {
 	}
 
 	void moveToModeSelectionPage(){
-		mCurrentPage = eCURRENTPAGE.GoatSelection;
+		mCurrentPage = eCURRENTPAGE.Mode;
 		mg_ModeSeletionHandler.SetActive (true);
 	}
 

@@ -90,7 +90,6 @@ public class MenuGoatManager : MonoBehaviour
 			return;
 		}
 
-		mf_CompletedAniamtionCount = 0;
 		SoundHandler.Instance.PlayGoatWalkSound (false);
 
 		int randomAniamtion = UnityEngine.Random.Range (0, 4);

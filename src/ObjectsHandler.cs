@@ -270,6 +270,10 @@ public class ObjectsHandler : MonoBehaviour {
 			_objToBeReturned = mp_Fence;
 			break;
 
+		case eOBJECT_TYPE.CABBAGE:
+			_objToBeReturned = mp_Cabbage;
+			break;
+
 		case eOBJECT_TYPE.REDFLOWER:
 			_objToBeReturned = mp_RedFlower;
 			break;

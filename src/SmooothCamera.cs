@@ -46,7 +46,7 @@ public class SmooothCamera : MonoBehaviour
 		float currentRotationAngle =transform.eulerAngles.y;
 		float currentHeight = transform.position.y;
 
-		if (GameplayManager.Instance.mGameContoller == CONTROLLER_TYPE.MOVER ) {
+		if (GameplayManager.Instance.mGameContoller == eGAME_CONTROLLER.Character ) {
 			
 			if (!isSideView) {
 				transform.position = target.position;

@@ -51,6 +51,16 @@ public class SoundHandler : MonoBehaviour {
 
 	public void PlayGoatWalkSound(bool PlaySound)
     {
+		if(PlaySound && !mGoatWalkSource.isPlaying)
+		{
+			mGoatWalkSource.clip = mWalkSound;
+			mGoatWalkSource.loop = true;
+			mGoatWalkSource.Play();
+		}
+		else if(!PlaySound)
+		{
+			mGoatWalkSource.Stop();
+		}
 	}
 	
 	public void PlayGoatMakingNoise ()
