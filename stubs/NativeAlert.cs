@@ -13,7 +13,7 @@ namespace NativeAlert
         public static void ShowAlert(string title, string message, string yes, string no)
         {
             open = true;
-            Debug.Log("Alert: " + title + " " + message + " [" + yes + "] [" + no + "]");
+            Debug.Log("Alert: " + (title + " " + message).Trim() + " [" + yes + "] [" + no + "]");
         }
     }
 }

@@ -3,6 +3,7 @@
 using System;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.CompilerServices;
 using UnityEngine;
 using Xunit;
 
@@ -10,16 +11,22 @@ using Xunit;
 
 public abstract class GameTest : IDisposable
 {
+    // The game's statics as the program starts, put back before each test.
+    static readonly (FieldInfo field, object value)[] s_Statics = typeof(GameplayManager).Assembly.GetTypes()
+        .Where(t => !t.Name.Contains('<'))
+        .SelectMany(t =>
+        {
+            RuntimeHelpers.RunClassConstructor(t.TypeHandle);
+            return t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic);
+        })
+        .Where(f => !f.IsLiteral && !f.IsInitOnly)
+        .Select(f => (f, f.GetValue(null))).ToArray();
+
     protected GameTest()
     {
         Host.Reset();
         Host.Output = null;
-        foreach (Type type in typeof(GameplayManager).Assembly.GetTypes().Where(t => !t.Name.Contains('<')))
-        {
-            foreach (FieldInfo field in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
-                if (!field.IsLiteral && !field.IsInitOnly) field.SetValue(null, field.FieldType.IsValueType ? Activator.CreateInstance(field.FieldType) : null);
-            type.TypeInitializer?.Invoke(null, null);
-        }
+        foreach ((FieldInfo field, object value) in s_Statics) field.SetValue(null, value);
         UnityEngine.Random.InitState(1);
         Scenes.Register();
     }
