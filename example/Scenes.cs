@@ -378,9 +378,9 @@ public static class Scenes
         {
             Smashable("FruitBox", 0, 5);
             Smashable("WoodenBox", 0, 9);
-            Smashable("Cart", 8, 12);
-            Smashable("Cabbage", -4, -12);
-            Smashable("Barrel", -8, 24);
+            Smashable("Barrel", 8, 12);
+            Smashable("Cabbage", 0, 14);
+            Smashable("Cart", -8, 24);
             return;
         }
         Smashable("SignBoard", 0, 5);
