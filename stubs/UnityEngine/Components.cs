@@ -140,7 +140,7 @@ namespace UnityEngine
         public void Stop() => isPlaying = false;
     }
 
-    public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
+    public enum ForceMode { Impulse }
 
     public class Rigidbody : Component
     {
@@ -150,13 +150,7 @@ namespace UnityEngine
         public bool isKinematic;
         public bool useGravity = true;
 
-        public void AddForce(Vector3 force, ForceMode mode)
-        {
-            if (mode == ForceMode.Impulse) velocity += force / mass;
-            else if (mode == ForceMode.VelocityChange) velocity += force;
-            else if (mode == ForceMode.Force) velocity += force / mass * Time.deltaTime;
-            else velocity += force * Time.deltaTime;
-        }
+        public void AddForce(Vector3 force, ForceMode mode) => velocity += force / mass;
     }
 
     // A sphere of radius around its object's position.

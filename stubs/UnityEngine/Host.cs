@@ -39,7 +39,7 @@ namespace UnityEngine
         public static readonly List<Exception> Errors = new List<Exception>();
 
         // The place of the touch the on-screen stick holds while an axis is held.
-        public static Vector2 StickPosition = new Vector2(150, 150);
+        static readonly Vector2 s_Stick = new Vector2(150, 150);
 
         public static IDictionary<string, int> Prefs => PlayerPrefs.values;
 
@@ -162,7 +162,7 @@ namespace UnityEngine
             s_Frame++;
             Input.touchList.Clear();
             if (s_Tap.HasValue) Input.touchList.Add(new Touch { phase = TouchPhase.Began, position = s_Tap.Value });
-            if (Input.axes.Count > 0) Input.touchList.Add(new Touch { phase = TouchPhase.Stationary, position = StickPosition });
+            if (Input.axes.Count > 0) Input.touchList.Add(new Touch { phase = TouchPhase.Stationary, position = s_Stick });
             Input.mouseDown = s_Tap.HasValue;
             if (s_Tap.HasValue) Input.mousePosition = s_Tap.Value;
 

@@ -111,11 +111,9 @@ namespace UnityEngine
 
         public GameObject gameObject => go;
         public Transform transform => go.transform;
-        public string tag => go.tag;
         public override string name { get => go.name; set => go.name = value; }
 
         public T GetComponent<T>() where T : Component => go.GetComponent<T>();
-        public T[] GetComponents<T>() where T : Component => go.GetComponents<T>();
         public T[] GetComponentsInChildren<T>() where T : Component => go.GetComponentsInChildren<T>();
 
         public Renderer renderer => go.renderer;
