@@ -12,6 +12,16 @@ public class MenuTests : GameTest
 
     static float PlayButtonY => Find("PlayButton").guiTexture.GetScreenRect().y;
 
+    // The camera stands at the menu's place with no intro tween, and the buttons are in 0.6 s
+    // later.
+    static void CameraAtTheMenuAndButtonsInSoon()
+    {
+        Assert.Null(Camera.main.GetComponent<iTween>());
+        Assert.Equal(Find("MenuPos").transform.position, Camera.main.transform.position);
+        Wait(0.6f);
+        Assert.Equal(160, PlayButtonY, 1);
+    }
+
     static void ToMode(string theme = "VillageThemeButton")
     {
         Tap("PlayButton", 2);
@@ -54,10 +64,7 @@ public class MenuTests : GameTest
     {
         Prefs(("ISGameStart", 1), ("ISGameStart_Camera", 1));
         Host.LoadLevel("GoatSelectionScene");
-        Assert.Null(Camera.main.GetComponent<iTween>());
-        Assert.Equal(Find("MenuPos").transform.position, Camera.main.transform.position);
-        Wait(0.6f);
-        Assert.Equal(160, PlayButtonY, 1);
+        CameraAtTheMenuAndButtonsInSoon();
     }
 
     [Fact]
@@ -66,10 +73,7 @@ public class MenuTests : GameTest
         Host.LoadLevel("GoatSelectionScene");
         Wait(1);
         Host.Tap(640, 400);
-        Assert.Null(Camera.main.GetComponent<iTween>());
-        Assert.Equal(Find("MenuPos").transform.position, Camera.main.transform.position);
-        Wait(0.6f);
-        Assert.Equal(160, PlayButtonY, 1);
+        CameraAtTheMenuAndButtonsInSoon();
     }
 
     [Fact]
