@@ -103,18 +103,23 @@ public static class Scenes
         Obj("NativeAlert").AddComponent<NativeAlertExample>();
     }
 
-    static Vector3 GoatView(int n) => new Vector3(n * 4, 1, 4);
+    // The menu faces heading 180 (towards -z), so that its page turns of 30 degrees each way stay
+    // well inside 0..360: the camera script turns by blending Euler angles as vectors.
+    static readonly Quaternion MenuHeading = Quaternion.Euler(0, 180, 0);
+
+    static Vector3 GoatView(int n) => new Vector3(-n * 4, 1, -4);
 
     static void Menu()
     {
         Services();
-        GameObject menuPos = Obj("MenuPos", null, 0, 2, -10);
-        Path("InitialEntryAnimation", new Vector3(0, 30, -80), new Vector3(15, 15, -40), menuPos.transform.position);
+        GameObject menuPos = Obj("MenuPos", null, 0, 2, 10);
+        menuPos.transform.rotation = MenuHeading;
+        Path("InitialEntryAnimation", new Vector3(0, 30, 80), new Vector3(-15, 15, 40), new Vector3(0, 2, 20), menuPos.transform.position);
         for (int n = 1; n <= 5; n++)
         {
-            Path("CameraFocusOnGoat" + n, GoatView(n - 1), GoatView(n) + new Vector3(-2, 1, -1), GoatView(n));
-            Path("Goat" + n + "Path1", new Vector3(n * 4, 0, 12), new Vector3(n * 4 + 1, 0, 14), new Vector3(n * 4, 0, 10));
-            Path("Goat" + n + "Path2", new Vector3(n * 4, 0, 8), new Vector3(n * 4 - 1, 0, 6), new Vector3(n * 4, 0, 10));
+            Path("CameraFocusOnGoat" + n, GoatView(n - 1), GoatView(n) + new Vector3(2, 1, 1), GoatView(n));
+            Path("Goat" + n + "Path1", new Vector3(-n * 4, 0, -12), new Vector3(-n * 4 - 1, 0, -14), new Vector3(-n * 4, 0, -10));
+            Path("Goat" + n + "Path2", new Vector3(-n * 4, 0, -8), new Vector3(-n * 4 + 1, 0, -6), new Vector3(-n * 4, 0, -10));
         }
         GameObject head = Obj("GoatHead");
         head.AddComponent<Renderer>();
@@ -186,7 +191,7 @@ public static class Scenes
 
         for (int n = 1; n <= 5; n++)
         {
-            GameObject goat = Obj("MenuGoat" + n, null, n * 4, 0, 10);
+            GameObject goat = Obj("MenuGoat" + n, null, -n * 4, 0, -10);
             MenuGoatManager manager = goat.AddComponent<MenuGoatManager>();
             Set(manager, ("m_Animtion", goat.AddComponent<Animation>()), ("mi_GoatID", n), ("mf_Idle1Speed", 1f), ("mf_Idle2Speed", 1f),
                 ("mf_EatSpeed", 1f), ("mf_RoarSpeed", 1f), ("mf_GoatWalkSpeed", 1f));
@@ -195,12 +200,14 @@ public static class Scenes
 
         // Made last, so that the camera wakes after the menu buttons: until its Awake lowers the
         // flag they raise, taps would be ignored and the intro could not be skipped.
-        GameObject camera = Obj("Main Camera", null, 0, 30, -80);
+        GameObject camera = Obj("Main Camera", null, 0, 30, 80);
         camera.tag = "MainCamera";
         camera.AddComponent<Camera>();
-        Set(camera.AddComponent<MenuPageCameraScript>(), ("mg_MenuPos", menuPos), ("mg_SettingsPos", Obj("SettingsPos", null, -10, 2, -10)),
-            ("mg_ThemePos", Obj("ThemePos", null, 10, 2, -10)), ("mg_ModePos", Obj("ModePos", null, 20, 2, -10)),
-            ("mg_StorePos", Obj("StorePos", null, -20, 2, -10)), ("mg_GoatSelectonStartPos", Obj("GoatSelectionPos", null, 4, 1, 4)));
+        GameObject goatPos = Obj("GoatSelectionPos", null, -4, 1, -4);
+        goatPos.transform.rotation = MenuHeading;
+        Set(camera.AddComponent<MenuPageCameraScript>(), ("mg_MenuPos", menuPos), ("mg_SettingsPos", Obj("SettingsPos", null, 10, 2, 10)),
+            ("mg_ThemePos", Obj("ThemePos", null, -10, 2, 10)), ("mg_ModePos", Obj("ModePos", null, -20, 2, 10)),
+            ("mg_StorePos", Obj("StorePos", null, 20, 2, 10)), ("mg_GoatSelectonStartPos", goatPos));
     }
 
     static void Loading()
@@ -309,6 +316,7 @@ public static class Scenes
         SmooothCamera follow = Fill(camera.AddComponent<SmooothCamera>(), "target", "target2", "CarAngle");
 
         GameObject ui = Obj("InGameUI");
+        Obj("MobileJoystick", ui);
         Button("PauseButton", ui, 0.93f, 0.88f, 80, 80).AddComponent<ButtonScalingAnimation>();
         Button("AchievementButton", ui, 0.84f, 0.88f, 80, 80);
         Button("CameraButton", ui, 0.75f, 0.88f, 80, 80);
@@ -367,15 +375,16 @@ public static class Scenes
         GameObject blood = Asset(Obj("BloodParticle"));
         Human("Human1", 6, 0, blood);
         Human("Human2", 10, 0, blood);
-        GameObject enemy = Obj("EnemyGoat", null, 0, 0, -6);
-        enemy.tag = "EnemyGoat";
-        enemy.AddComponent<Rigidbody>();
-        Collider enemyBody = enemy.AddComponent<Collider>();
-        enemyBody.radius = 0.6f;
-        Fill(Set(enemy.AddComponent<EnemyGoatCharacter>(), ("m_Animtion", enemy.AddComponent<Animation>()), ("_boxCollider", enemyBody)));
 
+        // The enemy goat is the village's only: the city's collision handler has no case for it.
         if (!city)
         {
+            GameObject enemy = Obj("EnemyGoat", null, 0, 0, -6);
+            enemy.tag = "EnemyGoat";
+            enemy.AddComponent<Rigidbody>();
+            Collider enemyBody = enemy.AddComponent<Collider>();
+            enemyBody.radius = 0.6f;
+            Fill(Set(enemy.AddComponent<EnemyGoatCharacter>(), ("m_Animtion", enemy.AddComponent<Animation>()), ("_boxCollider", enemyBody)));
             Smashable("FruitBox", 0, 5);
             Smashable("WoodenBox", 0, 9);
             Smashable("Barrel", 8, 12);

@@ -73,19 +73,18 @@ public class LevelTests : GameTest
         Assert.Equal(eGAME_STATE.PlayState, GameplayManager.Instance.mGameState);
     }
 
+    // The stick and the jump button belong to the in-game UI: under the achievements pop-up they
+    // do nothing.
     [Fact]
     public void StickWalksRunsBacksUpTurnsJumpsAndIdles()
     {
-        Level("Village_Theme");
-        Host.Press("Jump");
-        Assert.True(Goat.rigidbody.velocity.y > 0);
-        Assert.True(Clips.IsPlaying("Jump_Animation"));
-        Wait(1);
-        Stick("Horizontal", 1, 1);
-        Assert.Equal(30, Goat.transform.eulerAngles.y, 0);
-        Stick("Horizontal", -1, 1);
+        GlobalVariables.mGamePlayMode = eGAMEPLAY_MODE.ACHIEVEMENT;
+        Host.LoadLevel("Village_Theme");
         Host.HoldAxis("Vertical", 0.3f);
-        Wait(1);
+        Wait(1.1f);
+        Host.Press("Jump");
+        Assert.Equal(Vector3.zero, Goat.transform.position);
+        Tap("A_closeBtn", 1);
         Assert.Equal(1.5f, Goat.transform.position.z, 1);
         Assert.True(Clips.IsPlaying("Walk_Animation"));
         Assert.True(SoundHandler.Instance.mGoatWalkSource.isPlaying);
@@ -102,6 +101,13 @@ public class LevelTests : GameTest
         Wait(0.1f);
         Assert.Contains(new[] { "Idle1_Animation", "Idle2_Animation", "Idle3_Animation", "Surprised_Animation" }, Clips.IsPlaying);
         Assert.False(SoundHandler.Instance.mGoatWalkSource.isPlaying);
+        Host.Press("Jump");
+        Assert.True(Goat.rigidbody.velocity.y > 0);
+        Assert.True(Clips.IsPlaying("Jump_Animation"));
+        Wait(1);
+        float heading = Goat.transform.eulerAngles.y;
+        Stick("Horizontal", 1, 1);
+        Assert.Equal(heading + 30, Goat.transform.eulerAngles.y, 0);
     }
 
     [Fact]
@@ -282,6 +288,19 @@ public class LevelTests : GameTest
     }
 
     [Fact]
+    public void TrafficPassesTheParkedCarWithoutStoppingOrScoring()
+    {
+        Level("City_Theme");
+        Stick("Horizontal", 1, 1.5f);
+        Stick("Vertical", 1, 0.5f);
+        Wait(10);
+        CarAIMovementController traffic = Find("TrafficCar").GetComponent<CarAIMovementController>();
+        Assert.True(traffic.transform.position.z < Find("Car").transform.position.z - 5);
+        Assert.False(traffic._isCollision);
+        Assert.Equal(0, Pref(GlobalVariables.g_sCurrentScore));
+    }
+
+    [Fact]
     public void TrafficParksBeyondFiftyAndComesBackWithinIt()
     {
         Level("City_Theme");
@@ -304,17 +323,26 @@ public class LevelTests : GameTest
         Assert.Equal(1, Pref(Points));
     }
 
+    // With the stick held forward the goat stands still under the pause page, where the jump
+    // button does nothing too, and walks on after close.
     [Fact]
     public void PausePageClosesRetriesAndGoesHome()
     {
         Level("Village_Theme");
+        Host.HoldAxis("Vertical", 0.3f);
         Tap("PauseButton");
         Assert.True(Find("PausePage").activeSelf);
         Assert.False(Find("InGameUI").activeSelf);
         Assert.Equal(eGAME_STATE.PauseState, GameplayManager.Instance.mGameState);
+        Vector3 paused = Goat.transform.position;
+        Host.Press("Jump");
+        Wait(1);
+        Assert.Equal(paused, Goat.transform.position);
         Tap("pause_Close", 0.5f);
         Assert.False(Find("PausePage").activeSelf);
         Assert.Equal(eGAME_STATE.PlayState, GameplayManager.Instance.mGameState);
+        Assert.True(Goat.transform.position.z > paused.z);
+        Host.HoldAxis("Vertical", 0);
         Tap("PauseButton");
         Tap("PauseMoreGames", 0.1f);
         Assert.True(Logged("OpenURL: market://search?q=pub:The Game Company"));

@@ -22,6 +22,13 @@ public class MenuTests : GameTest
         Assert.Equal(160, PlayButtonY, 1);
     }
 
+    // The camera's heading, a while later, is the menu's own (within 1 degree).
+    static void CameraFacesTheMenuAfter(float seconds)
+    {
+        Wait(seconds);
+        Assert.Equal(Find("MenuPos").transform.eulerAngles.y, Camera.main.transform.eulerAngles.y, 1f);
+    }
+
     static void ToMode(string theme = "VillageThemeButton")
     {
         Tap("PlayButton", 2);
@@ -54,6 +61,7 @@ public class MenuTests : GameTest
         Assert.NotNull(Find("MenuGoat1").GetComponent<iTween>());
         Assert.Null(Find("MenuGoat2").GetComponent<iTween>());
         Assert.Contains(new[] { "idleAnimation1", "idleAnimation2", "eatAnimtion", "roarAniamtion" }, Find("MenuGoat2").GetComponent<Animation>().IsPlaying);
+        CameraFacesTheMenuAfter(7.6f);
         Host.Quit();
         Assert.Equal(0, Pref("ISGameStart"));
         Assert.Equal(0, Pref("ISGameStart_Camera"));
@@ -95,10 +103,13 @@ public class MenuTests : GameTest
         Assert.Equal(eCURRENTPAGE.Settings, GoatMenuHandler.Instance.mCurrentPage);
         Tap("SettingsMoreGamesButton", 0.1f);
         Assert.True(Logged("OpenURL: market://search?q=pub:Sample Studio"));
+        Wait(2.5f);
         Tap("SettingsBackButton", 1.5f);
         Assert.False(Find("Settings").activeSelf);
         Assert.True(Find("MenuButtons").activeSelf);
         Assert.Equal(eCURRENTPAGE.Menu, GoatMenuHandler.Instance.mCurrentPage);
+        CameraFacesTheMenuAfter(3.5f);
+        CameraFacesTheMenuAfter(5);
     }
 
     [Fact]

@@ -423,7 +423,8 @@ namespace UnityEngine
         // Plain physics: bodies move by their velocity, damped by drag, and gravity pulls them to
         // the ground at y = 0. Enabled sphere colliders on active objects, at least one of each
         // pair under a Rigidbody (not the same one), that start to overlap get OnTriggerEnter
-        // (either a trigger) or OnCollisionEnter, and OnCollisionStay while they overlap.
+        // (either a trigger) or OnCollisionEnter, and OnCollisionStay while they overlap; a pair
+        // that is no trigger touches only with a body that is not kinematic.
         static void Physics()
         {
             float dt = Time.deltaTime;
@@ -448,11 +449,12 @@ namespace UnityEngine
                 {
                     Collider a = colliders[i], b = colliders[j];
                     Rigidbody ra = a.attachedRigidbody, rb = b.attachedRigidbody;
+                    bool trigger = a.isTrigger || b.isTrigger;
                     if ((ra == null && rb == null) || (ra != null && ra == rb)) continue;
+                    if (!trigger && (ra == null || ra.isKinematic) && (rb == null || rb.isKinematic)) continue;
                     if (Vector3.Distance(a.transform.position, b.transform.position) >= a.radius + b.radius) continue;
                     (int, int) key = (Math.Min(a.id, b.id), Math.Max(a.id, b.id));
                     touching.Add(key);
-                    bool trigger = a.isTrigger || b.isTrigger;
                     if (!s_Touching.Contains(key)) Contact(a, b, trigger ? "OnTriggerEnter" : "OnCollisionEnter", trigger);
                     else if (!trigger) Contact(a, b, "OnCollisionStay", false);
                 }
