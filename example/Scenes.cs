@@ -137,7 +137,7 @@ public static class Scenes
         GameObject village = Button("VillageThemeButton", themePage, 0.1f, -0.42f, 300, 200), city = Button("CityThemeButton", themePage, 0.52f, -0.42f, 300, 200),
             themeBack = Button("ThemeBackButton", themePage, 0.02f, 1.1f);
         Set(themePage.AddComponent<ThemeSelectionHandler>(), ("mg_VillageThemeBtn", village), ("mg_CityThemeBtn", city), ("mg_ThemeBackBtn", themeBack),
-            ("mg_BG", Obj("ThemeBG", themePage)), ("mg_Title", Button("ThemeTitle", themePage, 0.32f, 1.25f, 400, 80)),
+            ("mg_BG", Clear(Button("ThemeBG", themePage, 0.05f, 0.05f, 1152, 720))), ("mg_Title", Button("ThemeTitle", themePage, 0.32f, 1.25f, 400, 80)),
             ("mg_AvaliablePoints", Label("ThemePoints", themePage, 0.8f, 0.95f)), ("mg_CityIndicator", Button("CityLock", themePage, 0.6f, 0.45f, 60, 60)));
         menu.unlockalllevels = Button("UnlockAllLevels", themePage, 0.8f, 0.85f).guiTexture;
         menu.unlockalllevels.enabled = false;
@@ -229,6 +229,7 @@ public static class Scenes
         ("Cabbage", eOBJECT_TYPE.CABBAGE, "Cabbage", "mp_Cabbage"),
         ("SignBoard", eOBJECT_TYPE.CITY_STREETSIGN_1, "SignBoard", "mp_CITY_StreetSign1"),
         ("Dustbin", eOBJECT_TYPE.CITY_DUSTBIN, "Dustbin", "mp_CITY_DustBin"),
+        ("PaperBox", eOBJECT_TYPE.CITY_PAPERBOX, "PaperBox", "mp_CITY_PaperBox"),
     };
 
     // A parent with ObjectID over two tagged pieces with colliders and an inactive particle.
@@ -294,6 +295,7 @@ public static class Scenes
         Obj("CamLookAt", goat, 0, 1, 0);
         Obj("Target2", goat, 2, 1, 0);
         Obj("carAngle", goat, 0, 1.5f, 0);
+        Obj("Goat_Shadow", goat);
         CharacterController controller = goat.AddComponent<CharacterController>();
         controller.m_Animation = goat.AddComponent<Animation>();
         controller.mc_Colliders = new[] { body, head };
@@ -394,6 +396,7 @@ public static class Scenes
         }
         Smashable("SignBoard", 0, 5);
         Smashable("Dustbin", -4, 3);
+        Smashable("PaperBox", 3, 5);
         GameObject traffic = Obj("TrafficCar", null, -4, 0, 40);
         traffic.tag = "Car";
         traffic.AddComponent<Collider>().radius = 1.5f;

@@ -108,6 +108,10 @@ public class CarAIMovementController : MonoBehaviour {
         {
             GetComponent<hoMove>().Resume();
         }
+        if(GetComponent<iTween>())
+        {
+            GetComponent<iTween>().enabled = true;
+        }
     }
     public void OnCarhit()
     {

@@ -495,7 +495,7 @@ public class CarCollisionHandler : MonoBehaviour {
 	void OnCollisionStay(Collision _col)
 	{
 	
-		if(_col.gameObject.tag != "Static" ||  _col.gameObject.tag != "Untagged" || _col.gameObject.tag == "ground"){
+		if(_col.gameObject.tag != "Static" &&  _col.gameObject.tag != "Untagged" || _col.gameObject.tag == "ground"){
 						
 			if(_col.transform.parent && _col.transform.parent.gameObject.GetComponent<ObjectID>())
 			{

@@ -150,9 +150,9 @@ public class CharacterController : MonoBehaviour {
 	void characterMovementControl()
 	{
 
-		// Not in play state, not riding, and the controller is not the value 0: stop all movement
-		// once and settle into an idle clip.
-		if(GameplayManager.Instance.mGameState != eGAME_STATE.PlayState && !mb_CarDriving && (int)GameplayManager.Instance.mGameContoller != 0)
+		// Not in play state, not riding, and the controller is the value 0 (on foot): stop all
+		// movement once and settle into an idle clip.
+		if(GameplayManager.Instance.mGameState != eGAME_STATE.PlayState && !mb_CarDriving && (int)GameplayManager.Instance.mGameContoller == 0)
 		{
 			if(!mb_Idle)
 			{
@@ -164,8 +164,7 @@ public class CharacterController : MonoBehaviour {
 			}
 			return;
 		}
-		// Any controller other than 0 (riding, or leftover after the check above) gets no goat
-		// input; only the dust is switched off.
+		// Any controller other than 0 (riding) gets no goat input; only the dust is switched off.
 		if((int)GameplayManager.Instance.mGameContoller != 0)
 		{
 			if(Particle1.activeInHierarchy)

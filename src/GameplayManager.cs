@@ -535,9 +535,9 @@ public class GameplayManager : MonoBehaviour
 			CharacterController.Instance.transform.parent = null ;
 			JumpButton.guiTexture.enabled = true;
 			ChangeCamera();
-			if(GameObject.Find("Goat_Shadow"))
+			if(mg_GoatShadow)
 			{
-				GameObject.Find("Goat_Shadow").SetActive(true);
+				mg_GoatShadow.SetActive(true);
 			}
 		}
 		else if (mController == eGAME_CONTROLLER.Car)
@@ -573,6 +573,8 @@ public class GameplayManager : MonoBehaviour
 	
 	private float mf_TimerForDelay = 0.0f;
 	private bool _bChangingContoller = false;
+	// Kept when the shadow is hidden on entering a vehicle: Find no longer sees it once inactive.
+	private GameObject mg_GoatShadow;
 	
 	private bool mb_ButtonEnable = false ;
 	
@@ -1160,9 +1162,10 @@ public class GameplayManager : MonoBehaviour
 		mGameContoller = controllerState;
 		_bChangingContoller = false ;
 
-		if(GameObject.Find("Goat_Shadow"))
+		mg_GoatShadow = GameObject.Find("Goat_Shadow");
+		if(mg_GoatShadow)
 		{
-			GameObject.Find("Goat_Shadow").SetActive(false);
+			mg_GoatShadow.SetActive(false);
 		}
 
 		mGameState = eGAME_STATE.CameraChangeState ;	

@@ -26,6 +26,7 @@ public class GoatCollisionController : MonoBehaviour
 						Invoke ("ads", 1);
 						Invoke ("tmscle", 2);
 						ui.SetActive (false);
+						i++;
 				}
 				
 		}

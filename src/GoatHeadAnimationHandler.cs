@@ -38,6 +38,7 @@ public class GoatHeadAnimationHandler : MonoBehaviour {
 	}
 
 	public void EnableAnimator () {
+		CancelInvoke ("disbleRenderer");
 		gameObject.renderer.enabled = true;
 		m_Animator.enabled = true;
 		

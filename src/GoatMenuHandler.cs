@@ -565,10 +565,12 @@ public class GoatMenuHandler : MonoBehaviour {
 
 		mg_GoatSelectionHandler.GetComponent<GoatSelectionHandler> ().EnableStoreBuyButton (mi_SelectedGoatID);
 
-		// At index 1 only the previous arrow is hidden, and at the last index only the next arrow
-		// is hidden. Both arrows show again once the index is strictly between the ends.
+		// At index 1 the previous arrow is hidden and the next one shown (each visit starts there),
+		// and at the last index only the next arrow is hidden. Both arrows show again once the
+		// index is strictly between the ends.
 		if (mi_SelectedGoatID == 1) {
 			mg_PrevButton.SetActive (false);
+			mg_NextButton.SetActive (true);
 		} else if (mi_SelectedGoatID == GlobalVariables.g_iTotalGoatCharacters) {
 			mg_NextButton.SetActive (false);
 		} else {

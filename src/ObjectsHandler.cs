@@ -350,6 +350,10 @@ public class ObjectsHandler : MonoBehaviour {
 			_objToBeReturned = mp_CITY_MailBox;
 			break;
 
+		case eOBJECT_TYPE.CITY_PAPERBOX:
+			_objToBeReturned = mp_CITY_PaperBox;
+			break;
+
 		case eOBJECT_TYPE.CITY_PATHBLOCKER:
 			_objToBeReturned = mp_CITY_PathBlocker;
 			break;
@@ -431,7 +435,7 @@ public class ObjectsHandler : MonoBehaviour {
 	}
 }
 
-class ObjectRecreationClass :ObjectsHandler {
+class ObjectRecreationClass {
 
 	public GameObject mg_RefObject;
 	public eOBJECT_TYPE mObjectType;

@@ -21,9 +21,8 @@ public class ThemeSelectionHandler : MonoBehaviour
 
     void OnEnable()
     {
-        // Uses whatever delay holds: 1 s on the first enable, otherwise the value left by the
-        // previous entry or exit sequence.
-        iTween.FadeTo(mg_BG, iTween.Hash("a", 0f, "time", 0.01f, "delay", delay, "easetype", iTween.EaseType.linear));
+        // Set before the entry animation, at once, so that its fade-in runs after it.
+        iTween.FadeTo(mg_BG, iTween.Hash("a", 0f, "time", 0.01f, "delay", 0, "easetype", iTween.EaseType.linear));
         // Stays hidden until disableTouch decides whether to show it.
         mg_CityIndicator.SetActive(false);
         EntryAnimation();

@@ -250,6 +250,7 @@ public class LevelTests : GameTest
         Assert.True(Vector3.Distance(car.GetComponent<CarUserControl>().GoatSitPos.position, Goat.transform.position) < 0.01f);
         Assert.True(Clips.IsPlaying("CarDriving_Aniamtion"));
         Assert.Equal("GoatCostumeTexture", Goat.GetComponent<CharacterController>()._GoatMat.mainTexture.name);
+        Assert.False(Find("Goat_Shadow").activeSelf);
         Stick("Vertical", 1, 0.7f);
         ObjectID cart = Find("Cart").GetComponent<ObjectID>();
         Assert.True(cart.mb_ISCollided);
@@ -260,6 +261,7 @@ public class LevelTests : GameTest
         Tap("CharacterEnableButton", 0.1f);
         Assert.Equal(eGAME_CONTROLLER.Character, GameplayManager.Instance.mGameContoller);
         Assert.Null(Goat.transform.parent);
+        Assert.True(Find("Goat_Shadow").activeSelf);
         Assert.Equal(car.transform.position.x, Goat.transform.position.x, 2);
         Assert.Equal(car.transform.position.z + 10, Goat.transform.position.z, 2);
     }
@@ -315,16 +317,24 @@ public class LevelTests : GameTest
     }
 
     [Fact]
-    public void CityObjectsSmashUnderTheGoat()
+    public void CityObjectsSmashUnderTheGoatAndComeBack()
     {
         Level("City_Theme");
         Stick("Vertical", 0.3f, 3.5f);
         Assert.True(Find("SignBoard").GetComponent<ObjectID>().mb_ISCollided);
         Assert.Equal(1, Pref(Points));
+        Stick("Horizontal", 1, 3);
+        Stick("Vertical", 0.3f, 1.5f);
+        GameObject broken = Find("PaperBox");
+        Assert.True(broken.GetComponent<ObjectID>().mb_ISCollided);
+        Stick("Vertical", 1, 1.4f);
+        Wait(0.2f);
+        Assert.False(broken);
+        Assert.False(Find("PaperBox").GetComponent<ObjectID>().mb_ISCollided);
     }
 
-    // With the stick held forward the goat stands still under the pause page, where the jump
-    // button does nothing too, and walks on after close.
+    // With the stick held forward the goat stands still under the pause page (where the jump
+    // button does nothing too) until the page has closed, and walks on after.
     [Fact]
     public void PausePageClosesRetriesAndGoesHome()
     {
@@ -338,7 +348,11 @@ public class LevelTests : GameTest
         Host.Press("Jump");
         Wait(1);
         Assert.Equal(paused, Goat.transform.position);
-        Tap("pause_Close", 0.5f);
+        Tap("pause_Close", 0);
+        for (int frame = 0; frame < 30 && !Find("InGameUI").activeSelf; frame++) Host.Step();
+        Assert.Equal(eGAME_STATE.PauseState, GameplayManager.Instance.mGameState);
+        Assert.Equal(paused, Goat.transform.position);
+        Wait(0.5f);
         Assert.False(Find("PausePage").activeSelf);
         Assert.Equal(eGAME_STATE.PlayState, GameplayManager.Instance.mGameState);
         Assert.True(Goat.transform.position.z > paused.z);
@@ -390,7 +404,7 @@ public class LevelTests : GameTest
         Assert.True(Find("TaskDone").activeSelf);
         Assert.False(Find("InGameUI").activeSelf);
         Wait(2.5f);
-        Assert.True(Logged("Ads: ad shown for LEVEL_FAIL"));
+        Assert.Single(Host.Lines, "Ads: ad shown for LEVEL_FAIL");
         Assert.Equal(0, Time.timeScale);
         Tap("TaskDoneShare", 0.1f);
         Assert.True(Logged("Ads: share opened"));

@@ -178,6 +178,7 @@ public class MenuTests : GameTest
         Assert.True(Find("CityLock").activeSelf);
         Tap("CityThemeButton", 1.5f);
         Assert.True(Logged("City Theme Not enabled"));
+        Assert.Equal(1, Find("ThemeBG").guiTexture.color.a);
         Assert.True(Find("ThemeSelection").activeSelf);
         Tap("VillageThemeButton", 1.5f);
         Assert.False(Find("ThemeSelection").activeSelf);
@@ -323,7 +324,7 @@ public class MenuTests : GameTest
     }
 
     [Fact]
-    public void GoatIndexIsClampedAndTheEndArrowsHide()
+    public void GoatIndexIsClampedAndTheEndArrowsHideTillANewVisit()
     {
         Menu();
         ToGoats();
@@ -332,6 +333,11 @@ public class MenuTests : GameTest
         Assert.Equal(5, GoatMenuHandler.Instance.mi_SelectedGoatID);
         Assert.False(Find("NextGoatButton").activeSelf);
         Assert.True(Find("PrevGoatButton").activeSelf);
+        Tap("GoatBackButton", 2);
+        Tap("VillageThemeButton", 1.5f);
+        Tap("TimeTrialButton", 1.5f);
+        Assert.True(Find("NextGoatButton").activeSelf);
+        for (int goat = 2; goat <= 5; goat++) Tap("NextGoatButton", 4);
         Tap("NextGoatButton", 1);
         Assert.Equal(5, GoatMenuHandler.Instance.mi_SelectedGoatID);
         GoatMenuHandler.Instance.ButtonClickAnimationComplete();
