@@ -150,9 +150,9 @@ public class CharacterController : MonoBehaviour {
 	void characterMovementControl()
 	{
 
-		// Not in play state, not riding, and the controller is the value 0 (on foot): stop all
-		// movement once and settle into an idle clip.
-		if(GameplayManager.Instance.mGameState != eGAME_STATE.PlayState && !mb_CarDriving && (int)GameplayManager.Instance.mGameContoller == 0)
+		// Not in play state, not riding, and the goat on foot: stop all movement once and settle
+		// into an idle clip.
+		if(GameplayManager.Instance.mGameState != eGAME_STATE.PlayState && !mb_CarDriving && GameplayManager.Instance.mGameContoller == eGAME_CONTROLLER.Character)
 		{
 			if(!mb_Idle)
 			{
@@ -164,8 +164,8 @@ public class CharacterController : MonoBehaviour {
 			}
 			return;
 		}
-		// Any controller other than 0 (riding) gets no goat input; only the dust is switched off.
-		if((int)GameplayManager.Instance.mGameContoller != 0)
+		// While riding the goat gets no input; only the dust is switched off.
+		if(GameplayManager.Instance.mGameContoller != eGAME_CONTROLLER.Character)
 		{
 			if(Particle1.activeInHierarchy)
 			{

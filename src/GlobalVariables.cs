@@ -34,7 +34,6 @@ public enum eGAME_STATE
 	PlayState , PauseState , GameOverState , ShowAchievement , CameraChangeState
 }
 
-// Character must stay first (0): CharacterController reads any other value as riding.
 public enum eGAME_CONTROLLER
 {
 	Character , Car , Bike
