@@ -937,11 +937,11 @@ public class GameplayManager : MonoBehaviour
 
 	public void ScoringForCarAndHumanHit(bool isCar)
 	{
-		int fValue = 0 ;
+		int iValue = 0 ;
 		int tempVol = 0 ;
 		if(isCar)
 		{
-			fValue = 25 ;
+			iValue = 25 ;
 
 			if(GlobalVariables.mGamePlayMode == eGAMEPLAY_MODE.ACHIEVEMENT)
 			{
@@ -968,8 +968,8 @@ public class GameplayManager : MonoBehaviour
 			}
 		}
 
-		m_iCurrentScore	+=  fValue ;
-		m_iTotalScore += fValue	;
+		m_iCurrentScore	+=  iValue ;
+		m_iTotalScore += iValue	;
 		PlayerPrefs.SetInt(GlobalVariables.g_sTotalPointsScored , m_iTotalScore) ;
 		PlayerPrefs.SetInt(GlobalVariables.g_sCurrentScore 	,	m_iCurrentScore	) ;
 
@@ -992,9 +992,9 @@ public class GameplayManager : MonoBehaviour
 
 	public void ScoringForGoatCollsion()
 	{
-		int fValue ;
+		int iValue ;
 		int tempVol;
-		fValue = 20 ;
+		iValue = 20 ;
 		if(GlobalVariables.mGamePlayMode == eGAMEPLAY_MODE.ACHIEVEMENT)
 		{
 			if(PlayerPrefs.GetInt(GlobalVariables.g_sAchievementBool + "9") == 0 )
@@ -1006,8 +1006,8 @@ public class GameplayManager : MonoBehaviour
 			
 		}
 
-		m_iCurrentScore	+=  (int)(fValue) ;
-		m_iTotalScore += (int)fValue	;
+		m_iCurrentScore	+=  iValue ;
+		m_iTotalScore += iValue	;
 		PlayerPrefs.SetInt(GlobalVariables.g_sTotalPointsScored , m_iTotalScore) ;
 		PlayerPrefs.SetInt(GlobalVariables.g_sCurrentScore 	,	m_iCurrentScore	) ;
 		
