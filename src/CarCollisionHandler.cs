@@ -499,7 +499,7 @@ public class CarCollisionHandler : MonoBehaviour {
 						
 			if(_col.transform.parent && _col.transform.parent.gameObject.GetComponent<ObjectID>())
 			{
-				_col.transform.parent.gameObject.GetComponent<ObjectID>().CustomUpdateUpdate();
+				_col.transform.parent.gameObject.GetComponent<ObjectID>().CustomUpdate();
 			}
 		}
 

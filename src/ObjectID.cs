@@ -24,7 +24,7 @@ public class ObjectID : MonoBehaviour
 				mv_ObjectRotation = transform.eulerAngles;
 		}
 
-		public void CustomUpdateUpdate ()
+		public void CustomUpdate ()
 		{
 				if (!mb_ISCollided)
 						return;
@@ -32,12 +32,12 @@ public class ObjectID : MonoBehaviour
 						delayTime += Time.deltaTime;
 						if (delayTime >= RestTime) {
 								delayTime = 0;
-								destroyRigidBodiesOfAllChild ();
+								disableCollidersOfAllChild ();
 						}
 				}
 		}
 
-		void destroyRigidBodiesOfAllChild ()
+		void disableCollidersOfAllChild ()
 		{
 				foreach (GameObject g_Obj in objChildren) {
 						g_Obj.GetComponent<Collider> ().enabled = false;
