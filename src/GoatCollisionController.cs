@@ -3,12 +3,12 @@ using UnityEngine;
 public class GoatCollisionController : MonoBehaviour
 {
 		public GameObject gg;
-		int	i;
+		int	mi_HumansHit;
 		public GameObject ui;
 		public ForceMode _forceMode;
 		public float mf_Force = 1000f;
 
-		void tmscle ()
+		void freezeTime ()
 		{
 				Time.timeScale = 0;
 		}
@@ -21,12 +21,12 @@ public class GoatCollisionController : MonoBehaviour
 
 		void Update ()
 		{
-				if (i == 2) {
+				if (mi_HumansHit == 2) {
 						gg.SetActive (true);
 						Invoke ("ads", 1);
-						Invoke ("tmscle", 2);
+						Invoke ("freezeTime", 2);
 						ui.SetActive (false);
-						i++;
+						mi_HumansHit++;
 				}
 				
 		}
@@ -42,7 +42,7 @@ public class GoatCollisionController : MonoBehaviour
 						Vector3 forceDir = -gameObject.rigidbody.velocity.normalized;
 						_col.gameObject.GetComponent<EnemyGoatCharacter> ().OnCollidedWithPlayer (forceDir);
 				} else if (_col.gameObject.tag == "Character" && _col.gameObject.GetComponent<Animator> ()) {
-						i++;
+						mi_HumansHit++;
 						_col.gameObject.GetComponent<Animator> ().enabled = false;
 						_col.gameObject.GetComponent<Collider> ().enabled = false;
 						_col.gameObject.GetComponent<HumoidCollision> ().createBloodParticle ();
@@ -52,7 +52,7 @@ public class GoatCollisionController : MonoBehaviour
 							    
 								GameplayManager.Instance.onObjectCollided (objId.mObjectType, _col.gameObject.transform.position);
 								Debug.Log ("onCharCollision");
-				            print (i);
+				            print (mi_HumansHit);
 						}
 					
 				} else if (_col.gameObject.tag == "FruitBox") {
