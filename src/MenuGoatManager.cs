@@ -19,8 +19,8 @@ public class MenuGoatManager : MonoBehaviour
 	
 	[SerializeField]	private int mi_GoatID = 1;
 	
-	private int mf_TotalAniamtionCount = 0;
-	private int mf_CompletedAniamtionCount = 0;
+	private int mi_TotalAniamtionCount = 0;
+	private int mi_CompletedAniamtionCount = 0;
 
 	public Material _mat;
 	public Texture _tex;
@@ -66,8 +66,8 @@ public class MenuGoatManager : MonoBehaviour
 	
 	public void animationCallback()
 	{
-		mf_TotalAniamtionCount = UnityEngine.Random.Range (3, 7);
-		mf_CompletedAniamtionCount = 0;
+		mi_TotalAniamtionCount = UnityEngine.Random.Range (3, 7);
+		mi_CompletedAniamtionCount = 0;
 		changeAnimation ();
 	}
 	
@@ -79,9 +79,9 @@ public class MenuGoatManager : MonoBehaviour
 
 	void changeAnimation()
 	{
-		mf_CompletedAniamtionCount ++;
+		mi_CompletedAniamtionCount ++;
 
-		if(mf_CompletedAniamtionCount > mf_TotalAniamtionCount && mi_GoatID == GoatMenuHandler.Instance.mi_SelectedGoatID)
+		if(mi_CompletedAniamtionCount > mi_TotalAniamtionCount && mi_GoatID == GoatMenuHandler.Instance.mi_SelectedGoatID)
 		{	//We Completed Number of Aniamtion
 			//Change State to Walkign from Here
 
