@@ -18,8 +18,6 @@ public class ClickEventHandler : MonoBehaviour {
 	
 	public void clickEventForButtons(string ButtonString) 
 	{
-		string titl = string.Empty;
-		
 		switch(ButtonString)
 			{
 		case "RetryButton":
