@@ -1,4 +1,4 @@
-// The loading scene and the levels' jobs: start, the goat's controls, the camera, smashing and
+// What the loading scene and the levels do: start, the goat's controls, the camera, smashing and
 // respawn, humans and goats, vehicles, the city's traffic, pause, achievements, game over and time
 // up. In both levels the goat starts at the origin facing +z.
 using System.Linq;

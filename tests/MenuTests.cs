@@ -1,5 +1,5 @@
-// The menu scene's jobs: opening, the intro, the settings, store, theme, mode and goat pages, the
-// unlock alerts, the purchases and more games.
+// What the menu scene does: opening, the intro, the settings, store, theme, mode and goat pages,
+// the unlock alerts, the purchases and more games.
 using System;
 using System.Linq;
 using System.Reflection;
